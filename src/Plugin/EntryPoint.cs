@@ -94,10 +94,10 @@ namespace Plugin
 		}
 
 		private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions item){
-			var terminal = Resto.Front.Api.PluginContext.Operations.GetHostTerminal();
+			var terminal = PluginContext.Operations.GetHostTerminal();
 			item.DefaultTags.Add("TerminalId", terminal.Id.ToString());
 			item.DefaultTags.Add("TerminalName", terminal.Name);
-			var restaurant = Resto.Front.Api.PluginContext.Operations.GetHostRestaurant();
+			var restaurant = PluginContext.Operations.GetHostRestaurant();
 			item.DefaultTags.Add("RestaurantName", restaurant.Name);
 			item.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
 		}
